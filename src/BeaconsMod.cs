@@ -105,7 +105,8 @@ namespace LethalBeacons
 		{
 			// A zero-length payload is enough; the message name alone tells the host that this
 			// client wants the price. Client id 0 is the host in Netcode.
-			NetworkManager.Singleton.CustomMessagingManager.SendNamedMessage("LethalBeacons.OnRequestSyncServerRpc", 0uL, new FastBufferWriter(0, Unity.Collections.Allocator.Temp));
+			using var writer = new FastBufferWriter(0, Unity.Collections.Allocator.Temp);
+			NetworkManager.Singleton.CustomMessagingManager.SendNamedMessage("LethalBeacons.OnRequestSyncServerRpc", 0uL, writer);
 		}
 
 		static void OnRequestSyncServerRpc(ulong clientId, FastBufferReader reader)
@@ -114,7 +115,7 @@ namespace LethalBeacons
 				return;
 
 			// Capacity 4 fits exactly one int price; writing more would overflow the buffer.
-			var writer = new FastBufferWriter(4, Unity.Collections.Allocator.Temp);
+			using var writer = new FastBufferWriter(4, Unity.Collections.Allocator.Temp);
 			writer.WriteValue(beaconprice);
 
 			NetworkManager.Singleton.CustomMessagingManager.SendNamedMessage("LethalBeacons.OnRequestSyncClientRpc", clientId, writer);

@@ -39,11 +39,13 @@ namespace Unity.Netcode
 		}
 	}
 
-	public class FastBufferWriter(int size, Allocator allocator)
+	public class FastBufferWriter(int size, Allocator allocator) : IDisposable
 	{
 		internal readonly MemoryStream stream = new(new byte[size]);
 
 		public void WriteValue(int value) => new BinaryWriter(stream).Write(value);
+
+		public void Dispose() => stream.Dispose();
 	}
 
 	public class FastBufferReader(byte[] data)
