@@ -47,7 +47,7 @@ namespace LethalBeacons
 			LethalLib.Modules.Items.RegisterShopItem(beaconItem, beaconPrice.Value);
 
 			harmony.PatchAll();
-			Logger.LogInfo((object)"ITEM HAS BEEN PATCHED");
+			Logger.LogInfo("ITEM HAS BEEN PATCHED");
 		}
 	}
 
