@@ -128,10 +128,8 @@ namespace LethalBeacons
 			if (!NetworkManager.Singleton.IsClient || NetworkManager.Singleton.IsServer)
 				return;
 
-			// Reads the same 4-byte int the host wrote; the local deliberately shadows the static
-			// field, which is then set explicitly.
-			reader.ReadValue(out int beaconprice);
-			NetworkingBeaconPrice.beaconprice = beaconprice;
+			// Reads the same 4-byte int the host wrote.
+			reader.ReadValue(out beaconprice);
 			OnSyncedWithServer();
 		}
 
