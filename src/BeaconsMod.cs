@@ -60,9 +60,9 @@ namespace LethalBeacons
 			Debug.Log("Settings lights to " + enable);
 			// Lamps follow mesh visibility, so they are off while the beacon is hidden. Returning
 			// true still runs the game's own method.
-			foreach (var item in __instance.GetComponentsInChildren<Light>())
+			foreach (var light in __instance.GetComponentsInChildren<Light>())
 			{
-				item.enabled = enable;
+				light.enabled = enable;
 			}
 			return true;
 		}
