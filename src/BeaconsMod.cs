@@ -106,7 +106,7 @@ namespace LethalBeacons
 			// A zero-length payload is enough; the message name alone tells the host that this
 			// client wants the price. Client id 0 is the host in Netcode.
 			using var writer = new FastBufferWriter(0, Unity.Collections.Allocator.Temp);
-			NetworkManager.Singleton.CustomMessagingManager.SendNamedMessage("LethalBeacons.OnRequestSyncServerRpc", 0uL, writer);
+			NetworkManager.Singleton.CustomMessagingManager.SendNamedMessage("LethalBeacons.OnRequestSyncServerRpc", NetworkManager.ServerClientId, writer);
 		}
 
 		static void OnRequestSyncServerRpc(ulong clientId, FastBufferReader reader)

@@ -5,6 +5,7 @@ namespace Unity.Netcode
 {
 	public class NetworkManager
 	{
+		public const ulong ServerClientId = 0;
 		internal static readonly Dictionary<ulong, NetworkManager> peers = [];
 		public static NetworkManager Singleton;
 		public readonly ulong LocalClientId;
@@ -17,7 +18,7 @@ namespace Unity.Netcode
 			peers[clientId] = this;
 		}
 
-		public bool IsServer => LocalClientId == 0;
+		public bool IsServer => LocalClientId == ServerClientId;
 		public bool IsClient => true;
 	}
 
